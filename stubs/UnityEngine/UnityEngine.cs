@@ -9,476 +9,418 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine.AI;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// The host: the scene's objects, the running coroutines, and one frame of callbacks, physics
+/// and triggers.
+/// </summary>
+public static class Engine
 {
+    public static List<GameObject> objects = new();
     /// <summary>
-    /// The host: the scene's objects, the running coroutines, and one frame of callbacks, physics
-    /// and triggers.
+    /// Animation triggers as "object trigger" and sounds as "sound clip", in the order fired.
     /// </summary>
-    public static class Engine
+    public static List<string> log = new();
+    internal static List<Coroutine> routines = new();
+    internal static List<Object> doomed = new();
+    static HashSet<(CapsuleCollider, CapsuleCollider)> contacts = new();
+
+    internal static void clear()
     {
-        public static List<GameObject> objects = new List<GameObject>();
-        /// <summary>
-        /// Animation triggers as "object trigger" and sounds as "sound clip", in the order fired.
-        /// </summary>
-        public static List<string> log = new List<string>();
-        internal static List<Coroutine> routines = new List<Coroutine>();
-        internal static List<Object> doomed = new List<Object>();
-        static HashSet<(CapsuleCollider, CapsuleCollider)> contacts = new HashSet<(CapsuleCollider, CapsuleCollider)>();
+        objects.Clear();
+        routines.Clear();
+        doomed.Clear();
+        contacts.Clear();
+    }
 
-        internal static void clear()
+    static void send(GameObject target, string message, object argument)
+    {
+        foreach (var b in target.components.OfType<MonoBehaviour>().ToList())
         {
-            objects.Clear();
-            routines.Clear();
-            doomed.Clear();
-            contacts.Clear();
+            b.send(message, argument);
         }
+    }
 
-        static void send(GameObject target, string message, object argument)
+    public static void Step(float dt)
+    {
+        Time.deltaTime = dt;
+        Time.time += dt;
+        var active = objects.Where(g => g.activeSelf).ToList();
+        var live = active.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+        foreach (var b in live.Where(b => !b.started))
         {
-            foreach (var b in target.components.OfType<MonoBehaviour>().ToList())
+            b.started = true;
+            b.send("Start");
+        }
+        foreach (var b in live)
+        {
+            b.send("Update");
+        }
+        foreach (var c in routines.Where(c => c.wake <= Time.time).ToList())
+        {
+            c.resume();
+        }
+        foreach (var b in live)
+        {
+            b.send("FixedUpdate");
+        }
+        foreach (var body in active.SelectMany(g => g.components.OfType<Rigidbody>()))
+        {
+            body.velocity = body.velocity + body.pending;
+            body.pending = Vector3.zero;
+            body.transform.position = body.transform.position + body.velocity * dt;
+        }
+        foreach (var agent in active.SelectMany(g => g.components.OfType<NavMeshAgent>()))
+        {
+            if (agent.destination is Vector3 target)
             {
-                b.send(message, argument);
+                var way = target - agent.transform.position;
+                float step = agent.speed * dt, left = way.magnitude;
+                agent.transform.position = left <= step ? target : agent.transform.position + way * (step / left);
             }
         }
-
-        public static void Step(float dt)
+        // A trigger contact begins when two colliders come closer than their radii together.
+        var colliders = active.SelectMany(g => g.components.OfType<CapsuleCollider>()).ToList();
+        var touching = new HashSet<(CapsuleCollider, CapsuleCollider)>();
+        for (int i = 0; i < colliders.Count; i++)
         {
-            Time.deltaTime = dt;
-            Time.time += dt;
-            var active = objects.Where(g => g.activeSelf).ToList();
-            var live = active.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var b in live.Where(b => !b.started))
+            for (int j = i + 1; j < colliders.Count; j++)
             {
-                b.started = true;
-                b.send("Start");
-            }
-            foreach (var b in live)
-            {
-                b.send("Update");
-            }
-            foreach (var c in routines.Where(c => c.wake <= Time.time).ToList())
-            {
-                c.resume();
-            }
-            foreach (var b in live)
-            {
-                b.send("FixedUpdate");
-            }
-            foreach (var body in active.SelectMany(g => g.components.OfType<Rigidbody>()))
-            {
-                body.velocity = body.velocity + body.pending;
-                body.pending = Vector3.zero;
-                body.transform.position = body.transform.position + body.velocity * dt;
-            }
-            foreach (var agent in active.SelectMany(g => g.components.OfType<NavMeshAgent>()))
-            {
-                if (agent.destination is Vector3 target)
+                var (a, b) = (colliders[i], colliders[j]);
+                if ((a.isTrigger || b.isTrigger) && Vector3.Distance(a.transform.position, b.transform.position) < a.radius + b.radius)
                 {
-                    var way = target - agent.transform.position;
-                    float step = agent.speed * dt, left = way.magnitude;
-                    agent.transform.position = left <= step ? target : agent.transform.position + way * (step / left);
-                }
-            }
-            // A trigger contact begins when two colliders come closer than their radii together.
-            var colliders = active.SelectMany(g => g.components.OfType<CapsuleCollider>()).ToList();
-            var touching = new HashSet<(CapsuleCollider, CapsuleCollider)>();
-            for (int i = 0; i < colliders.Count; i++)
-            {
-                for (int j = i + 1; j < colliders.Count; j++)
-                {
-                    var (a, b) = (colliders[i], colliders[j]);
-                    if ((a.isTrigger || b.isTrigger) && Vector3.Distance(a.transform.position, b.transform.position) < a.radius + b.radius)
+                    touching.Add((a, b));
+                    if (!contacts.Contains((a, b)))
                     {
-                        touching.Add((a, b));
-                        if (!contacts.Contains((a, b)))
-                        {
-                            send(a.gameObject, "OnTriggerEnter", b);
-                            send(b.gameObject, "OnTriggerEnter", a);
-                        }
+                        send(a.gameObject, "OnTriggerEnter", b);
+                        send(b.gameObject, "OnTriggerEnter", a);
                     }
                 }
             }
-            contacts = touching;
-            foreach (var o in doomed)
+        }
+        contacts = touching;
+        foreach (var o in doomed)
+        {
+            if (o is GameObject g)
             {
-                if (o is GameObject g)
-                {
-                    objects.Remove(g);
-                    routines.RemoveAll(c => c.owner.gameObject == g);
-                }
-                else if (o is Component component)
-                {
-                    component.gameObject.components.Remove(component);
-                    routines.RemoveAll(c => c.owner == component);
-                }
+                objects.Remove(g);
+                routines.RemoveAll(c => c.owner.gameObject == g);
             }
-            doomed.Clear();
-        }
-    }
-
-    public class Object
-    {
-        public string name;
-
-        /// <summary>
-        /// Takes effect at the end of the frame.
-        /// </summary>
-        public static void Destroy(Object obj)
-        {
-            Engine.doomed.Add(obj);
-        }
-
-        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
-        {
-            var copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
-            copy.transform.position = position;
-            copy.transform.rotation = rotation;
-            foreach (var c in original.components)
+            else if (o is Component component)
             {
-                copy.add(c.copy());
-            }
-            return copy;
-        }
-    }
-
-    public class GameObject : Object
-    {
-        public string tag = "Untagged";
-        public Transform transform = new Transform();
-        public bool activeSelf { get; private set; } = true;
-        internal List<Component> components = new List<Component>();
-
-        public GameObject(string name)
-        {
-            this.name = name;
-            Engine.objects.Add(this);
-        }
-
-        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.activeSelf && g.name == name);
-
-        public void SetActive(bool value)
-        {
-            activeSelf = value;
-        }
-
-        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-
-        public T AddComponent<T>() where T : Component, new() => (T)add(new T());
-
-        internal Component add(Component c)
-        {
-            c.gameObject = this;
-            components.Add(c);
-            if (c is MonoBehaviour b)
-            {
-                b.started = false;
-                b.send("Awake");
-            }
-            return c;
-        }
-    }
-
-    public class Component : Object
-    {
-        public GameObject gameObject { get; internal set; }
-        public Transform transform => gameObject.transform;
-
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
-
-        internal Component copy() => (Component)MemberwiseClone();
-    }
-
-    public class MonoBehaviour : Component
-    {
-        internal bool started;
-
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            var c = new Coroutine { owner = this, routine = routine };
-            Engine.routines.Add(c);
-            c.resume();
-            return c;
-        }
-
-        /// <summary>
-        /// Calls the script's own method of that name, public or private, as the engine does.
-        /// </summary>
-        internal void send(string message, params object[] args)
-        {
-            GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                ?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
-        }
-    }
-
-    public class Coroutine
-    {
-        internal MonoBehaviour owner;
-        internal IEnumerator routine;
-        internal float wake;
-
-        internal void resume()
-        {
-            if (!routine.MoveNext())
-            {
-                Engine.routines.Remove(this);
-                return;
-            }
-            wake = Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0);
-        }
-    }
-
-    public class WaitForSeconds
-    {
-        internal float seconds;
-
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
-    }
-
-    public class Transform
-    {
-        public Vector3 position;
-        public Quaternion rotation = Quaternion.identity;
-        public Vector3 forward => rotation * Vector3.forward;
-
-        /// <summary>
-        /// Moves along the object's own axes.
-        /// </summary>
-        public void Translate(Vector3 translation)
-        {
-            position = position + rotation * translation;
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            if (worldPosition != position)
-            {
-                rotation = Quaternion.LookRotation(worldPosition - position);
+                component.gameObject.components.Remove(component);
+                routines.RemoveAll(c => c.owner == component);
             }
         }
+        doomed.Clear();
+    }
+}
+
+public class Object
+{
+    public string name;
+
+    /// <summary>
+    /// Takes effect at the end of the frame.
+    /// </summary>
+    public static void Destroy(Object obj)
+    {
+        Engine.doomed.Add(obj);
     }
 
-    public struct Vector3
+    public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
     {
-        public float x, y, z;
-
-        public Vector3(float x, float y, float z)
+        var copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
+        copy.transform.position = position;
+        copy.transform.rotation = rotation;
+        foreach (var c in original.components)
         {
-            this.x = x;
-            this.y = y;
-            this.z = z;
+            copy.add(c.copy());
         }
+        return copy;
+    }
+}
 
-        public static Vector3 zero => new Vector3(0, 0, 0);
-        public static Vector3 forward => new Vector3(0, 0, 1);
-        public static Vector3 back => new Vector3(0, 0, -1);
-        public static Vector3 right => new Vector3(1, 0, 0);
-        public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
+public class GameObject : Object
+{
+    public string tag = "Untagged";
+    public Transform transform = new Transform();
+    public bool activeSelf { get; private set; } = true;
+    internal List<Component> components = new();
 
-        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static bool operator ==(Vector3 a, Vector3 b) => a.x == b.x && a.y == b.y && a.z == b.z;
-        public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-
-        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+    public GameObject(string name)
+    {
+        this.name = name;
+        Engine.objects.Add(this);
     }
 
-    public struct Quaternion
-    {
-        public float x, y, z, w;
+    public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.activeSelf && g.name == name);
 
-        public Quaternion(float x, float y, float z, float w)
+    public void SetActive(bool value)
+    {
+        activeSelf = value;
+    }
+
+    public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+
+    public T AddComponent<T>() where T : Component, new() => (T)add(new T());
+
+    internal Component add(Component c)
+    {
+        c.gameObject = this;
+        components.Add(c);
+        if (c is MonoBehaviour b)
         {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-            this.w = w;
+            b.started = false;
+            b.send("Awake");
         }
+        return c;
+    }
+}
 
-        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+public class Component : Object
+{
+    public GameObject gameObject { get; internal set; }
+    public Transform transform => gameObject.transform;
 
-        /// <summary>
-        /// Turns about y, then about x, so that forward points along the vector; no roll.
-        /// </summary>
-        public static Quaternion LookRotation(Vector3 forward)
+    public T GetComponent<T>() => gameObject.GetComponent<T>();
+
+    internal Component copy() => (Component)MemberwiseClone();
+}
+
+public class MonoBehaviour : Component
+{
+    internal bool started;
+
+    public Coroutine StartCoroutine(IEnumerator routine)
+    {
+        var c = new Coroutine { owner = this, routine = routine };
+        Engine.routines.Add(c);
+        c.resume();
+        return c;
+    }
+
+    /// <summary>
+    /// Calls the script's own method of that name, public or private, as the engine does.
+    /// </summary>
+    internal void send(string message, params object[] args)
+    {
+        GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            ?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
+    }
+}
+
+public class Coroutine
+{
+    internal MonoBehaviour owner;
+    internal IEnumerator routine;
+    internal float wake;
+
+    internal void resume()
+    {
+        if (!routine.MoveNext())
         {
-            float yaw = MathF.Atan2(forward.x, forward.z) / 2, pitch = MathF.Asin(-forward.y / forward.magnitude) / 2;
-            return new Quaternion(MathF.Cos(yaw) * MathF.Sin(pitch), MathF.Sin(yaw) * MathF.Cos(pitch),
-                -MathF.Sin(yaw) * MathF.Sin(pitch), MathF.Cos(yaw) * MathF.Cos(pitch));
+            Engine.routines.Remove(this);
+            return;
         }
+        wake = Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0);
+    }
+}
 
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+public class WaitForSeconds
+{
+    internal float seconds;
+
+    public WaitForSeconds(float seconds)
+    {
+        this.seconds = seconds;
+    }
+}
+
+public class Transform
+{
+    public Vector3 position;
+    public Quaternion rotation = Quaternion.identity;
+    public Vector3 forward => rotation * Vector3.forward;
+
+    /// <summary>
+    /// Moves along the object's own axes.
+    /// </summary>
+    public void Translate(Vector3 translation)
+    {
+        position = position + rotation * translation;
+    }
+
+    public void LookAt(Transform target)
+    {
+        LookAt(target.position);
+    }
+
+    public void LookAt(Vector3 worldPosition)
+    {
+        if (worldPosition != position)
         {
-            t = Math.Clamp(t, 0, 1);
-            float dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w, sign = dot < 0 ? -1 : 1;
-            float angle = MathF.Acos(MathF.Min(dot * sign, 1)), sin = MathF.Sin(angle);
-            float wa = sin < 1e-5f ? 1 - t : MathF.Sin((1 - t) * angle) / sin;
-            float wb = (sin < 1e-5f ? t : MathF.Sin(t * angle) / sin) * sign;
-            return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-        }
-
-        public static Vector3 operator *(Quaternion q, Vector3 v)
-        {
-            var u = new Vector3(q.x, q.y, q.z);
-            var t = cross(u, v) * 2;
-            return v + t * q.w + cross(u, t);
-        }
-
-        static Vector3 cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-    }
-
-    public static class Time
-    {
-        public static float deltaTime, time;
-    }
-
-    public static class Input
-    {
-        /// <summary>
-        /// Set by the example and the tests: the button held, the button come up this frame, and
-        /// the mouse's movement.
-        /// </summary>
-        public static bool held, released;
-        public static float mousex, mousey;
-
-        public static bool GetMouseButton(int button) => held;
-        public static bool GetMouseButtonUp(int button) => released;
-        public static float GetAxis(string axisName) => axisName == "Mouse X" ? mousex : axisName == "Mouse Y" ? mousey : 0;
-    }
-
-    public static class PlayerPrefs
-    {
-        static Dictionary<string, int> ints = new Dictionary<string, int>();
-
-        public static int GetInt(string key) => ints.GetValueOrDefault(key);
-
-        public static void SetInt(string key, int value)
-        {
-            ints[key] = value;
-        }
-    }
-
-    public static class Random
-    {
-        static System.Random source = new System.Random();
-
-        public static int Range(int minInclusive, int maxExclusive) => source.Next(minInclusive, maxExclusive);
-    }
-
-    public enum ForceMode
-    {
-        VelocityChange
-    }
-
-    public class Rigidbody : Component
-    {
-        public Vector3 velocity;
-        internal Vector3 pending;
-
-        /// <summary>
-        /// Added to the velocity at the frame's physics step.
-        /// </summary>
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            pending = pending + force;
-        }
-    }
-
-    public class Collider : Component
-    {
-        public bool isTrigger;
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public float radius = 0.5f;
-    }
-
-    public class Animator : Component
-    {
-        public void SetTrigger(string name)
-        {
-            Engine.log.Add(gameObject.name + " " + name);
-        }
-    }
-
-    public class AudioClip : Object
-    {
-    }
-
-    public class AudioSource : Component
-    {
-        public void PlayOneShot(AudioClip clip)
-        {
-            Engine.log.Add("sound " + clip.name);
+            rotation = Quaternion.LookRotation(worldPosition - position);
         }
     }
 }
 
-namespace UnityEngine.AI
+public struct Vector3
 {
-    public class NavMeshAgent : Component
-    {
-        public float speed = 3.5f;
-        internal Vector3? destination;
+    public float x, y, z;
 
-        /// <summary>
-        /// The engine moves the agent straight toward it at its speed.
-        /// </summary>
-        public bool SetDestination(Vector3 target)
-        {
-            destination = target;
-            return true;
-        }
+    public Vector3(float x, float y, float z)
+    {
+        this.x = x;
+        this.y = y;
+        this.z = z;
+    }
+
+    public static Vector3 zero => new Vector3(0, 0, 0);
+    public static Vector3 forward => new Vector3(0, 0, 1);
+    public static Vector3 back => new Vector3(0, 0, -1);
+    public static Vector3 right => new Vector3(1, 0, 0);
+    public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
+
+    public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+    public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+    public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+    public static bool operator ==(Vector3 a, Vector3 b) => a.x == b.x && a.y == b.y && a.z == b.z;
+    public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
+
+    public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+
+    public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+}
+
+public struct Quaternion
+{
+    public float x, y, z, w;
+
+    public Quaternion(float x, float y, float z, float w)
+    {
+        this.x = x;
+        this.y = y;
+        this.z = z;
+        this.w = w;
+    }
+
+    public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+
+    /// <summary>
+    /// Turns about y, then about x, so that forward points along the vector; no roll.
+    /// </summary>
+    public static Quaternion LookRotation(Vector3 forward)
+    {
+        float yaw = MathF.Atan2(forward.x, forward.z) / 2, pitch = MathF.Asin(-forward.y / forward.magnitude) / 2;
+        return new Quaternion(MathF.Cos(yaw) * MathF.Sin(pitch), MathF.Sin(yaw) * MathF.Cos(pitch),
+            -MathF.Sin(yaw) * MathF.Sin(pitch), MathF.Cos(yaw) * MathF.Cos(pitch));
+    }
+
+    public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+    {
+        t = Math.Clamp(t, 0, 1);
+        float dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w, sign = dot < 0 ? -1 : 1;
+        float angle = MathF.Acos(MathF.Min(dot * sign, 1)), sin = MathF.Sin(angle);
+        float wa = sin < 1e-5f ? 1 - t : MathF.Sin((1 - t) * angle) / sin;
+        float wb = (sin < 1e-5f ? t : MathF.Sin(t * angle) / sin) * sign;
+        return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
+    }
+
+    public static Vector3 operator *(Quaternion q, Vector3 v)
+    {
+        var u = new Vector3(q.x, q.y, q.z);
+        var t = cross(u, v) * 2;
+        return v + t * q.w + cross(u, t);
+    }
+
+    static Vector3 cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+}
+
+public static class Time
+{
+    public static float deltaTime, time;
+}
+
+public static class Input
+{
+    /// <summary>
+    /// Set by the example and the tests: the button held, the button come up this frame, and
+    /// the mouse's movement.
+    /// </summary>
+    public static bool held, released;
+    public static float mousex, mousey;
+
+    public static bool GetMouseButton(int button) => held;
+    public static bool GetMouseButtonUp(int button) => released;
+    public static float GetAxis(string axisName) => axisName == "Mouse X" ? mousex : axisName == "Mouse Y" ? mousey : 0;
+}
+
+public static class PlayerPrefs
+{
+    static Dictionary<string, int> ints = new();
+
+    public static int GetInt(string key) => ints.GetValueOrDefault(key);
+
+    public static void SetInt(string key, int value)
+    {
+        ints[key] = value;
     }
 }
 
-namespace UnityEngine.UI
+public static class Random
 {
-    public class Slider : Component
-    {
-        public float value, maxValue;
-    }
+    static System.Random source = new System.Random();
 
-    public class Text : Component
+    public static int Range(int minInclusive, int maxExclusive) => source.Next(minInclusive, maxExclusive);
+}
+
+public enum ForceMode
+{
+    VelocityChange
+}
+
+public class Rigidbody : Component
+{
+    public Vector3 velocity;
+    internal Vector3 pending;
+
+    /// <summary>
+    /// Added to the velocity at the frame's physics step.
+    /// </summary>
+    public void AddForce(Vector3 force, ForceMode mode)
     {
-        public string text;
+        pending = pending + force;
     }
 }
 
-namespace UnityEngine.SceneManagement
+public class Collider : Component
 {
-    public struct Scene
+    public bool isTrigger;
+}
+
+public class CapsuleCollider : Collider
+{
+    public float radius = 0.5f;
+}
+
+public class Animator : Component
+{
+    public void SetTrigger(string name)
     {
-        public int buildIndex;
+        Engine.log.Add(gameObject.name + " " + name);
     }
+}
 
-    public static class SceneManager
+public class AudioClip : Object
+{
+}
+
+public class AudioSource : Component
+{
+    public void PlayOneShot(AudioClip clip)
     {
-        static int current;
-        /// <summary>
-        /// Builds a scene's objects; set by the example, as the engine's scene files are not written.
-        /// </summary>
-        public static Action<int> build;
-
-        public static Scene GetActiveScene() => new Scene { buildIndex = current };
-
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            Engine.clear();
-            current = sceneBuildIndex;
-            build(sceneBuildIndex);
-        }
+        Engine.log.Add("sound " + clip.name);
     }
 }
