@@ -43,9 +43,7 @@ public static class Program
         return g;
     }
 
-    /// <summary>
-    /// Builds the one layout that every scene index gets; the ground is at y = -2.5.
-    /// </summary>
+    // Builds the one layout that every scene index gets; the ground is at y = -2.5.
     public static void build(int index)
     {
         var body = place("player", 0, 0);
@@ -83,9 +81,7 @@ public static class Program
         enemies = new[] { bot("bot1", 0, 12), bot("bot2", 8, 25), sender };
     }
 
-    /// <summary>
-    /// Runs frames for the given time, the button held or not, the mouse moving dx, dy a frame.
-    /// </summary>
+    // Runs frames for the given time, the button held or not, the mouse moving dx, dy a frame.
     public static void run(float seconds, bool held = false, float dx = 0, float dy = 0)
     {
         (Input.held, Input.mousex, Input.mousey) = (held, dx, dy);
@@ -96,9 +92,7 @@ public static class Program
         (Input.held, Input.mousex, Input.mousey) = (false, 0, 0);
     }
 
-    /// <summary>
-    /// One frame in which the button comes up.
-    /// </summary>
+    // One frame in which the button comes up.
     public static void release()
     {
         Input.released = true;
@@ -139,7 +133,7 @@ public static class Program
                     default: throw new FormatException();
                 }
             }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            catch (Exception e) when (e is FormatException or IndexOutOfRangeException)
             {
                 Console.WriteLine("? hold DX DY SECONDS | release | wait SECONDS | continue | restart | next");
                 continue;

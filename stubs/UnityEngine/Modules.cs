@@ -8,9 +8,7 @@ namespace UnityEngine.AI
         public float speed = 3.5f;
         internal Vector3? destination;
 
-        /// <summary>
-        /// The engine moves the agent straight toward it at its speed.
-        /// </summary>
+        // The engine moves the agent straight toward it at its speed.
         public bool SetDestination(Vector3 target)
         {
             destination = target;
@@ -42,9 +40,7 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         static int current;
-        /// <summary>
-        /// Builds a scene's objects; set by the example, as the engine's scene files are not written.
-        /// </summary>
+        // Builds a scene's objects; set by the example, as the engine's scene files are not written.
         public static Action<int> build;
 
         public static Scene GetActiveScene() => new Scene { buildIndex = current };

@@ -11,16 +11,11 @@ using UnityEngine.AI;
 
 namespace UnityEngine;
 
-/// <summary>
-/// The host: the scene's objects, the running coroutines, and one frame of callbacks, physics
-/// and triggers.
-/// </summary>
+// The host: the scene's objects, the running coroutines, and one frame of callbacks, physics and triggers.
 public static class Engine
 {
     public static List<GameObject> objects = new();
-    /// <summary>
-    /// Animation triggers as "object trigger" and sounds as "sound clip", in the order fired.
-    /// </summary>
+    // Animation triggers as "object trigger" and sounds as "sound clip", in the order fired.
     public static List<string> log = new();
     internal static List<Coroutine> routines = new();
     internal static List<Object> doomed = new();
@@ -34,13 +29,8 @@ public static class Engine
         contacts.Clear();
     }
 
-    static void send(GameObject target, string message, object argument)
-    {
-        foreach (var b in target.components.OfType<MonoBehaviour>().ToList())
-        {
-            b.send(message, argument);
-        }
-    }
+    static void send(GameObject target, string message, object argument) =>
+        target.components.OfType<MonoBehaviour>().ToList().ForEach(b => b.send(message, argument));
 
     public static void Step(float dt)
     {
@@ -53,18 +43,9 @@ public static class Engine
             b.started = true;
             b.send("Start");
         }
-        foreach (var b in live)
-        {
-            b.send("Update");
-        }
-        foreach (var c in routines.Where(c => c.wake <= Time.time).ToList())
-        {
-            c.resume();
-        }
-        foreach (var b in live)
-        {
-            b.send("FixedUpdate");
-        }
+        live.ForEach(b => b.send("Update"));
+        routines.Where(c => c.wake <= Time.time).ToList().ForEach(c => c.resume());
+        live.ForEach(b => b.send("FixedUpdate"));
         foreach (var body in active.SelectMany(g => g.components.OfType<Rigidbody>()))
         {
             body.velocity = body.velocity + body.pending;
@@ -102,16 +83,9 @@ public static class Engine
         contacts = touching;
         foreach (var o in doomed)
         {
-            if (o is GameObject g)
-            {
-                objects.Remove(g);
-                routines.RemoveAll(c => c.owner.gameObject == g);
-            }
-            else if (o is Component component)
-            {
-                component.gameObject.components.Remove(component);
-                routines.RemoveAll(c => c.owner == component);
-            }
+            objects.Remove(o as GameObject);
+            (o as Component)?.gameObject.components.Remove(o as Component);
+            routines.RemoveAll(c => c.owner == o || c.owner.gameObject == o);
         }
         doomed.Clear();
     }
@@ -121,13 +95,8 @@ public class Object
 {
     public string name;
 
-    /// <summary>
-    /// Takes effect at the end of the frame.
-    /// </summary>
-    public static void Destroy(Object obj)
-    {
-        Engine.doomed.Add(obj);
-    }
+    // Takes effect at the end of the frame.
+    public static void Destroy(Object obj) => Engine.doomed.Add(obj);
 
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
     {
@@ -157,10 +126,7 @@ public class GameObject : Object
 
     public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.activeSelf && g.name == name);
 
-    public void SetActive(bool value)
-    {
-        activeSelf = value;
-    }
+    public void SetActive(bool value) => activeSelf = value;
 
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
@@ -170,11 +136,7 @@ public class GameObject : Object
     {
         c.gameObject = this;
         components.Add(c);
-        if (c is MonoBehaviour b)
-        {
-            b.started = false;
-            b.send("Awake");
-        }
+        (c as MonoBehaviour)?.send("Awake");
         return c;
     }
 }
@@ -201,9 +163,7 @@ public class MonoBehaviour : Component
         return c;
     }
 
-    /// <summary>
-    /// Calls the script's own method of that name, public or private, as the engine does.
-    /// </summary>
+    // Calls the script's own method of that name, public or private, as the engine does.
     internal void send(string message, params object[] args)
     {
         GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
@@ -232,10 +192,7 @@ public class WaitForSeconds
 {
     internal float seconds;
 
-    public WaitForSeconds(float seconds)
-    {
-        this.seconds = seconds;
-    }
+    public WaitForSeconds(float seconds) => this.seconds = seconds;
 }
 
 public class Transform
@@ -244,18 +201,10 @@ public class Transform
     public Quaternion rotation = Quaternion.identity;
     public Vector3 forward => rotation * Vector3.forward;
 
-    /// <summary>
-    /// Moves along the object's own axes.
-    /// </summary>
-    public void Translate(Vector3 translation)
-    {
-        position = position + rotation * translation;
-    }
+    // Moves along the object's own axes.
+    public void Translate(Vector3 translation) => position = position + rotation * translation;
 
-    public void LookAt(Transform target)
-    {
-        LookAt(target.position);
-    }
+    public void LookAt(Transform target) => LookAt(target.position);
 
     public void LookAt(Vector3 worldPosition)
     {
@@ -270,12 +219,7 @@ public struct Vector3
 {
     public float x, y, z;
 
-    public Vector3(float x, float y, float z)
-    {
-        this.x = x;
-        this.y = y;
-        this.z = z;
-    }
+    public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 
     public static Vector3 zero => new Vector3(0, 0, 0);
     public static Vector3 forward => new Vector3(0, 0, 1);
@@ -298,19 +242,11 @@ public struct Quaternion
 {
     public float x, y, z, w;
 
-    public Quaternion(float x, float y, float z, float w)
-    {
-        this.x = x;
-        this.y = y;
-        this.z = z;
-        this.w = w;
-    }
+    public Quaternion(float x, float y, float z, float w) => (this.x, this.y, this.z, this.w) = (x, y, z, w);
 
     public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
-    /// <summary>
-    /// Turns about y, then about x, so that forward points along the vector; no roll.
-    /// </summary>
+    // Turns about y, then about x, so that forward points along the vector; no roll.
     public static Quaternion LookRotation(Vector3 forward)
     {
         float yaw = MathF.Atan2(forward.x, forward.z) / 2, pitch = MathF.Asin(-forward.y / forward.magnitude) / 2;
@@ -345,10 +281,7 @@ public static class Time
 
 public static class Input
 {
-    /// <summary>
-    /// Set by the example and the tests: the button held, the button come up this frame, and
-    /// the mouse's movement.
-    /// </summary>
+    // Set by the example and the tests: button held, button up this frame, mouse movement.
     public static bool held, released;
     public static float mousex, mousey;
 
@@ -363,10 +296,7 @@ public static class PlayerPrefs
 
     public static int GetInt(string key) => ints.GetValueOrDefault(key);
 
-    public static void SetInt(string key, int value)
-    {
-        ints[key] = value;
-    }
+    public static void SetInt(string key, int value) => ints[key] = value;
 }
 
 public static class Random
@@ -386,13 +316,8 @@ public class Rigidbody : Component
     public Vector3 velocity;
     internal Vector3 pending;
 
-    /// <summary>
-    /// Added to the velocity at the frame's physics step.
-    /// </summary>
-    public void AddForce(Vector3 force, ForceMode mode)
-    {
-        pending = pending + force;
-    }
+    // Added to the velocity at the frame's physics step.
+    public void AddForce(Vector3 force, ForceMode mode) => pending = pending + force;
 }
 
 public class Collider : Component
@@ -407,10 +332,7 @@ public class CapsuleCollider : Collider
 
 public class Animator : Component
 {
-    public void SetTrigger(string name)
-    {
-        Engine.log.Add(gameObject.name + " " + name);
-    }
+    public void SetTrigger(string name) => Engine.log.Add(gameObject.name + " " + name);
 }
 
 public class AudioClip : Object
@@ -419,8 +341,5 @@ public class AudioClip : Object
 
 public class AudioSource : Component
 {
-    public void PlayOneShot(AudioClip clip)
-    {
-        Engine.log.Add("sound " + clip.name);
-    }
+    public void PlayOneShot(AudioClip clip) => Engine.log.Add("sound " + clip.name);
 }
