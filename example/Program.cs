@@ -102,11 +102,11 @@ public static class Program
 
     static string screen()
     {
-        var p = player.transform.position;
+        var (p, bar) = (player.transform.position, slider.GetComponent<Slider>());
         var foes = enemies.Select(e => e.name + " " + (Engine.objects.Contains(e) ? e.transform.position.ToString() : "gone"));
         return $"level {level.levelnum1.text}/{level.levelnum2.text} scene {SceneManager.GetActiveScene().buildIndex}"
             + $" | player {p} {(player.alive ? "alive" : "dead")} deathpanel {(player.playerdied.activeSelf ? "on" : "off")} blades {player.blade}"
-            + $" | slider {slider.GetComponent<Slider>().value}/{slider.GetComponent<Slider>().maxValue} winpanel {(slider.winpanel.activeSelf ? "on" : "off")}"
+            + $" | slider {bar.value}/{bar.maxValue} winpanel {(slider.winpanel.activeSelf ? "on" : "off")}"
             + $" | {string.Join(", ", foes)} | {string.Join(", ", Engine.log)}";
     }
 

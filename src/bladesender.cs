@@ -26,13 +26,11 @@ public class bladesender : MonoBehaviour
     }
     IEnumerator send()
     {
+        yield return new WaitForSeconds(1);
         while (alive)
         {
+            Instantiate(bladeprefab, transform.position, transform.rotation);
             yield return new WaitForSeconds(1);
-            if (alive)
-            {
-                Instantiate(bladeprefab, transform.position, transform.rotation);
-            }
         }
     }
 
