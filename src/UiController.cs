@@ -17,7 +17,7 @@ public class UiController : MonoBehaviour
     public void nextlevel() 
     {
         // if more than 30 levels to load
-        if (PlayerPrefs.GetInt("level") > 30)
+        if (PlayerPrefs.GetInt("level") >= 30)
         {
             // Past level 30 the counter keeps rising while a random scene 1 to 30 is loaded.
             PlayerPrefs.SetInt("level", PlayerPrefs.GetInt("level") + 1);

@@ -196,7 +196,10 @@ public class jobs
     {
         Program.ui.nextlevel();
         Assert.Equal((1, 1), (PlayerPrefs.GetInt("level"), SceneManager.GetActiveScene().buildIndex));
-        PlayerPrefs.SetInt("level", 31);
+        SceneManager.LoadScene(29);
+        Program.ui.nextlevel();
+        Program.ui.nextlevel();
+        Assert.InRange(SceneManager.GetActiveScene().buildIndex, 1, 30);
         Program.ui.nextlevel();
         Assert.Equal(32, PlayerPrefs.GetInt("level"));
         Assert.InRange(SceneManager.GetActiveScene().buildIndex, 1, 30);
