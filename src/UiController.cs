@@ -16,7 +16,7 @@ public class UiController : MonoBehaviour
 
     public void nextlevel() 
     {
-        // if more than 30 levels to load
+        // if level 30 or more is done
         if (PlayerPrefs.GetInt("level") >= 30)
         {
             // Past level 30 the counter keeps rising while a random scene 1 to 30 is loaded.
