@@ -46,7 +46,7 @@ public class BotController : MonoBehaviour
     IEnumerator add()
     {
         yield return new WaitForSeconds(0.15f);
-        botCounter.GetComponent<sliderbar>().addmaxbotcount();
+        botCounter.addmaxbotcount();
 
     }
 
