@@ -18,7 +18,7 @@ public class sliderbar : MonoBehaviour
     /// </summary>
     public GameObject winpanel; 
     /// <summary>
-    /// Win is reached when killed bots equal the number registered by addmaxbotcount.
+    /// Main platforms of the level; nothing in this script uses them.
     /// </summary>
     public GameObject[] mainplatform;
     public Slider progressSlider; // slider bar
