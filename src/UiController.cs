@@ -40,7 +40,7 @@ public class UiController : MonoBehaviour
    
     }
     /// <summary>
-    /// Coninue method to use when player lose
+    /// Continue method to use when player lose
     /// </summary>
     public void ContinueGame()
     {
